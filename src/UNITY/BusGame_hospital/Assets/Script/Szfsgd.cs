@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class PatientStop : MonoBehaviour {
+	public GameObject patient;
+}
