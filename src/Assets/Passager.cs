@@ -34,7 +34,8 @@ public class Passager : MonoBehaviour
 	{
 		if (canmove) {
 			
-			targetCalc = new Vector3 (door.transform.position.x, 0, door.transform.position.z);
+			if (toBus)
+				targetCalc = new Vector3 (door.transform.position.x, 0, door.transform.position.z);
 			Vector3 relativePos = targetCalc - start;
 			float maxRadiansDelta = 7f * Time.deltaTime;
 			Vector3 newDirection = Vector3.RotateTowards (transform.forward, relativePos, maxRadiansDelta, 0f);
