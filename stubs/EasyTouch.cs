@@ -13,11 +13,14 @@ public class EasyTouch
 
 	public static event GestureHandler On_DragStart, On_Drag, On_DragEnd, On_TouchUp;
 
-	// A finger's drag through these screen points.
+	static bool dragging;
+
+	// A finger's drag through these screen points; the first starts the drag.
 	public static void Drag (params Vector2[] points)
 	{
-		if (On_DragStart != null)
+		if (!dragging && On_DragStart != null)
 			On_DragStart (new Gesture { position = points [0] });
+		dragging = true;
 		foreach (Vector2 point in points)
 			if (On_Drag != null)
 				On_Drag (new Gesture { position = point });
@@ -26,6 +29,7 @@ public class EasyTouch
 	// The finger lifted where it is.
 	public static void Release (Vector2 position)
 	{
+		dragging = false;
 		if (On_DragEnd != null)
 			On_DragEnd (new Gesture { position = position });
 		if (On_TouchUp != null)

@@ -61,4 +61,15 @@ public abstract class Level
 	{
 		return go.GetComponent<TextMesh> ().text;
 	}
+
+	// the pedal: the vehicle runs at this speed for the time given, then stands for a frame
+	protected static void Drive (GameObject vehicle, float speed, float seconds)
+	{
+		for (float t = 0; t < seconds - 0.01f; t += 0.1f) {
+			vehicle.rigidbody.velocity = vehicle.transform.forward * speed;
+			Engine.Frame (0.1f);
+		}
+		vehicle.rigidbody.velocity = Vector3.zero;
+		Engine.Frame (0.1f);
+	}
 }

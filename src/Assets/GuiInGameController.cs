@@ -164,6 +164,26 @@ public class GuiInGameController : MonoBehaviour
 	
 	}
 	
+	public void CancelGame (bool win)
+	{
+		GameDone (win);
+	}
+	
+	public void AllDone ()
+	{
+		GameDone (true);
+	}
+	
+	public void OutPassagers (int count)
+	{
+		score += count;
+	}
+	
+	public void AddOffense ()
+	{
+		score--;
+	}
+	
 
 	
 	

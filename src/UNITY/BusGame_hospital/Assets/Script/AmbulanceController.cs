@@ -68,6 +68,7 @@ public class AmbulanceController : MonoBehaviour {
 		if(go.tag == "HospitalStop") {
 			main.SendMessage ("forceBrake", true);
 			main.SendMessage ("OutPassagers", PassagerCount);
+			main.SendMessage ("AllDone");
 		}
 		
 		if(go.tag == "Waypoint" || go.tag == "WaypointHospital") {
