@@ -77,7 +77,7 @@ namespace UnityEngine
 		public T GetComponent<T> () where T : Component
 		{
 			if (destroyed)
-				throw new InvalidOperationException ("MissingReferenceException: The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+				throw new MissingReferenceException ("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
 			return components.OfType<T> ().FirstOrDefault ();
 		}
 
@@ -130,6 +130,11 @@ namespace UnityEngine
 		{
 			return Engine.scene.Where (go => go.live && go.tag == tag).ToArray ();
 		}
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException (string message) : base (message) { }
 	}
 
 	public class Component : Object
