@@ -30,17 +30,17 @@ public class BusTests : Level
 		return stop;
 	}
 
-	SchoolStop School (float z)
+	void School (float z)
 	{
 		GameObject go = Make ("school stop", "SchoolStop", 0, z, 1, true);
 		SchoolStop stop = go.AddComponent<SchoolStop> ();
 		GameObject pupil = Engine.Prefab ("pupil");
+		pupil.tag = "Pupil";
 		pupil.AddComponent<BoxCollider> ();
 		pupil.AddComponent<Passager> ().anim = pupil.AddComponent<Animation> ();
 		stop.passagers = new GameObject[] { pupil };
 		stop.school = Make ("school", "Untagged", 10, z);
 		go.SetActive (true);
-		return stop;
 	}
 
 	static GameObject Trigger (string tag, float z)
@@ -153,7 +153,7 @@ public class BusTests : Level
 	public void PassengersGetOutAtTheSchoolAndWinTheLevel ()
 	{
 		Application.loadedLevelName = "1scene";
-		SchoolStop school = School (10);
+		School (10);
 		bus.SendMessage ("PassagerEnter");
 		bus.SendMessage ("PassagerEnter");
 		Drive (bus, 10, 0.8f);
@@ -162,12 +162,11 @@ public class BusTests : Level
 		Assert.True (gui.winmenu.activeSelf);
 		Assert.Equal (2, PlayerPrefs.GetInt ("1LevelScore"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("1LevelBest"));
-		Passager[] outside = System.Array.ConvertAll (GameObject.FindGameObjectsWithTag ("Untagged"), go => go.GetComponent<Passager> ());
-		outside = System.Array.FindAll (outside, p => p != null);
-		Assert.Equal (2, outside.Length);
-		foreach (Passager pupil in outside) {
+		GameObject[] pupils = GameObject.FindGameObjectsWithTag ("Pupil");
+		Assert.Equal (2, pupils.Length);
+		foreach (GameObject pupil in pupils) {
 			Assert.True (Vector3.Distance (pupil.transform.position, new Vector3 (1.5f, 0, 8)) < 3);
-			Assert.Equal (new Vector3 (10, 0, 10), pupil.targetCalc);
+			Assert.Equal (new Vector3 (10, 0, 10), pupil.GetComponent<Passager> ().targetCalc);
 		}
 	}
 
