@@ -67,6 +67,18 @@ public class TrafficTests : Level
 	}
 
 	[Fact]
+	public void TrafficCarStandsWhenOneOfItsRaysSeesTheBus ()
+	{
+		GameObject car = Car (5, Waypoints (0, 20));
+		TrafficCar script = car.GetComponent<TrafficCar> ();
+		script.rays = new GameObject[] { script.rays [0], Child (car, "right ray", "Untagged", 2.5f, 1.5f) };
+		Make ("bus", "MainBus", 0, 4, 2).SetActive (true);
+		Make ("post", "Untagged", 2.5f, 4, 1).SetActive (true);
+		Engine.Frames (5, 0.1f);
+		Assert.Equal (Vector3.zero, car.transform.position);
+	}
+
+	[Fact]
 	public void TrafficCarStandsAtRedAndGoesOnAtGreen ()
 	{
 		Trafficlight light = Light (4, 2);

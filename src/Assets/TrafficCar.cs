@@ -58,7 +58,7 @@ public class TrafficCar : MonoBehaviour
 			RaycastHit hit;
 			Vector3 fwd = rays [i].transform.TransformDirection (Vector3.forward);
 			if (Physics.Raycast (rays [i].transform.position, fwd, out hit, 3.0f)) {
-				_stena = CheckCollisionType (hit.collider);
+				_stena |= CheckCollisionType (hit.collider);
 			}
 		}
 		
