@@ -51,13 +51,15 @@ public class BusController : MonoBehaviour {
 		
 		if(go.tag == "Waypoint") {
 			Destroy (go.gameObject);
+			go.gameObject.SetActive (false);
+			CheckWaypoints ();
 		}
 	}
 	
 	void OnTriggerExit (Collider go) {
 		CheckWaypoints ();
 
-		if(go.tag == "BusStop") {
+		if(go.tag == "BusStop" || go.tag == "SchoolStop") {
 			onBusStop = false;
 		}
 	}
