@@ -85,7 +85,9 @@ public class BusTests : Level
 		Vector3 walked = stop.humans [1].transform.position;
 		Assert.True (walked.x < 7);
 		bus.SendMessage ("CloseDoor");
-		Engine.Frames (40, 0.1f);
+		Engine.Frames (2, 0.1f);
+		Assert.Equal (0.2f, Vector3.Distance (walked, stop.humans [1].transform.position), 3);
+		Engine.Frames (38, 0.1f);
 		Assert.Equal (0, controller.PassagerCount);
 		Assert.Equal (new Vector3 (6, 0, 10), stop.humans [0].transform.position);
 		Assert.Equal (new Vector3 (8, 0, 10), stop.humans [1].transform.position);
@@ -138,6 +140,7 @@ public class BusTests : Level
 		Assert.False (controller.schoolWP.activeSelf);
 		Drive (bus, 10, 0.5f);
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("Waypoint"));
+		Assert.True (controller.schoolWP.activeSelf);
 		Assert.Equal (0, gui.GetScore ());
 		Drive (bus, 10, 0.5f);
 		Assert.True (controller.schoolWP.activeSelf);
@@ -147,6 +150,16 @@ public class BusTests : Level
 		Make ("car", "TrafficCar", 0, 20, 2).SetActive (true);
 		Drive (bus, 10, 0.5f);
 		Assert.True (gui.losemenu.activeSelf);
+	}
+
+	[Fact]
+	public void LeavingTheSchoolStopHidesTheOpenButton ()
+	{
+		School (10);
+		Drive (bus, 10, 0.8f);
+		Assert.True (controller.button_open.activeSelf);
+		Drive (bus, 10, 0.5f);
+		Assert.False (controller.button_open.activeSelf);
 	}
 
 	[Fact]

@@ -85,7 +85,7 @@ public class Passager : MonoBehaviour
 		targetCalc = start;
 		start = iam.position;
 		startTime = Time.time;
-		journeyLength = Vector3.Distance (start, target);
+		journeyLength = Vector3.Distance (start, targetCalc);
 		anim.Play ();
 		canmove = true;
 	
