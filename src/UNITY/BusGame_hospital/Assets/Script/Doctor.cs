@@ -43,7 +43,7 @@ public class Doctor : MonoBehaviour {
 	}
 
 	public void CheckPatPos() {
-		if (thiswp >= TakePatWP) {
+		if (movement && thiswp >= TakePatWP) {
 			pattemp.transform.position = nosilki.transform.position;
 			pattemp.transform.localRotation = transform.localRotation;
 		}
