@@ -59,5 +59,7 @@ public class MenuTests : Level
 		Assert.Equal (new bool[] { true, false, false }, System.Array.ConvertAll (menu.InfoSlides, s => s.activeSelf));
 		menu.SlidePlus ();
 		Assert.Equal (new bool[] { false, true, false }, System.Array.ConvertAll (menu.InfoSlides, s => s.activeSelf));
+		menu.ShowInfoMenu ();
+		Assert.Equal (new bool[] { true, false, false }, System.Array.ConvertAll (menu.InfoSlides, s => s.activeSelf));
 	}
 }

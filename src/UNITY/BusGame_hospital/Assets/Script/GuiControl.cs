@@ -76,6 +76,7 @@ public class GuiControl : MonoBehaviour {
 		MainMenu.SetActive (false);
 		InfoMenu.SetActive (true);
 		SelectMenu.SetActive (false);
+		InfoSlides[CurentInfo].SetActive(false);
 		CurentInfo = 0;
 		InfoSlides[CurentInfo].SetActive(true);
 	}
