@@ -24,11 +24,11 @@ public class DriftTests : Level
 		car.SetActive (true);
 	}
 
-	// forward at 15 m/s (54 km/h), sliding sideways at 5 m/s
-	void Slide (int frames)
+	// forward at 15 m/s (54 km/h), sliding sideways at 5 m/s unless told otherwise
+	void Slide (int frames, float sideways = 5)
 	{
 		for (int i = 0; i < frames; i++) {
-			car.rigidbody.velocity = new Vector3 (5, 0, 15);
+			car.rigidbody.velocity = new Vector3 (sideways, 0, 15);
 			Engine.Frame (0.1f);
 		}
 	}
@@ -51,6 +51,24 @@ public class DriftTests : Level
 		Assert.Equal (57, gui.GetScore ());
 		Assert.Equal (2 * 19, gui.GetStyleBonus ());
 		Assert.Equal (57, PlayerPrefs.GetInt ("5LevelScore"));
+	}
+
+	[Fact]
+	public void RoundedSlipsAndSpeedsOnATierEdgeScoreTheLowerTier ()
+	{
+		Slide (3, 2);
+		Assert.Equal ("Score: 2", Text (drift.addscoreMesh));
+		Slide (2, 3);
+		Assert.Equal ("Score: 5", Text (drift.addscoreMesh));
+		Assert.Equal (1, drift.totalStyle);
+
+		car.rigidbody.velocity = new Vector3 (5, 0, 25);
+		Engine.Frames (2, 0.1f);
+		car.rigidbody.velocity = new Vector3 (5, 0, 18.796f);
+		Engine.Frames (2, 0.1f);
+		int total = drift.totalSpeed;
+		Engine.Frame (0.1f);
+		Assert.Equal (total, drift.totalSpeed);
 	}
 
 	[Fact]

@@ -81,11 +81,11 @@ public class DriftController : MonoBehaviour {
 	}
 	
 	void ChechBonus () {
-		if (SidewaysSlipRatio > 1f && SidewaysSlipRatio < 2f) {
+		if (SidewaysSlipRatio > 1f && SidewaysSlipRatio <= 2f) {
 			offset = 1;
 			styleBonus = 0;
 		}
-		if (SidewaysSlipRatio > 2f && SidewaysSlipRatio < 3f) {
+		if (SidewaysSlipRatio > 2f && SidewaysSlipRatio <= 3f) {
 			offset = 2;
 			styleBonus = 1;
 		}
@@ -93,7 +93,7 @@ public class DriftController : MonoBehaviour {
 			offset = 3;
 			styleBonus = 2;
 		}
-		if (speed < 70f) {
+		if (speed <= 70f) {
 			speedBonus = 0;
 		}
 		if (speed > 70f) {
