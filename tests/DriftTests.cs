@@ -62,6 +62,7 @@ public class DriftTests : Level
 		Assert.Equal ("Score: 5", Text (drift.addscoreMesh));
 		Assert.Equal (1, drift.totalStyle);
 
+		// 92 km/h earns a speed bonus; then exactly 70 km/h, which earns none
 		car.rigidbody.velocity = new Vector3 (5, 0, 25);
 		Engine.Frames (2, 0.1f);
 		car.rigidbody.velocity = new Vector3 (5, 0, 18.796f);
