@@ -35,9 +35,9 @@ public class SchoolStop : MonoBehaviour
 			
 			
 			Vector3 start = new Vector3 (door.x + offx, door.y, door.z + offz);
-			GameObject newRock = Instantiate (passager, start, Quaternion.identity) as GameObject;
-			newRock.name = passager.name;
-			Passager pass = newRock.GetComponent<Passager> ();
+			GameObject newPassager = Instantiate (passager, start, Quaternion.identity) as GameObject;
+			newPassager.name = passager.name;
+			Passager pass = newPassager.GetComponent<Passager> ();
 			pass.GoToTarget (school);
 			
 			PassagerCount--;
@@ -45,7 +45,7 @@ public class SchoolStop : MonoBehaviour
 		}
 	}
 	
-	public void PasSxit ()
+	public void PassagersExit ()
 	{
 		
 		GameObject bus = GameObject.FindGameObjectWithTag ("MainBus");

@@ -109,7 +109,7 @@ public class BusController : MonoBehaviour {
 			busstop.busIn = doors_open;
 		} else if(stoptype == "SchoolStop") {
 			SchoolStop schoolstop = busstopgo.GetComponent <SchoolStop>();
-			schoolstop.PasSxit();
+			schoolstop.PassagersExit();
 		}
 	}
 	
