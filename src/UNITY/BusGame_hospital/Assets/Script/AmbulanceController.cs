@@ -124,8 +124,8 @@ public class AmbulanceController : MonoBehaviour {
 		AnimMeshDoor(doors_open);
 		
 		if(onPatientStop) {
-			GameObject prefab = Instantiate (doctorPrefab, doctorRespawn.transform.position, Quaternion.identity) as GameObject;
-			Doctor script = prefab.GetComponent<Doctor>();
+			GameObject doctor = Instantiate (doctorPrefab, doctorRespawn.transform.position, Quaternion.identity) as GameObject;
+			Doctor script = doctor.GetComponent<Doctor>();
 			PatientStop scriptpat = PatientStop.GetComponent<PatientStop>();
 			script.spawn = doctorRespawn.transform.position;
 			script.inCar = doctorInCar.transform.position;
