@@ -42,13 +42,9 @@ public class Progress : MonoBehaviour
 	
 	private void CalcProgress ()
 	{
-		float all = MaxDistanse;
-		
-		float _cur = dist;
-		
-		float cur_ = _cur / all * 100;
+		float percent = dist / MaxDistanse * 100;
 	
-		progress = cur_ / 100 * barWidth;
+		progress = percent / 100 * barWidth;
 	}
 	
 	public void BusStopDone (GameObject go)
