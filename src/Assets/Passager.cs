@@ -101,8 +101,7 @@ public class Passager : MonoBehaviour
 		canmove = false;
 		target = t.transform.position;
 		
-		Vector3 target_t = new Vector3 (target.x, 0, target.z);
-		targetCalc = target_t;
+		targetCalc = new Vector3 (target.x, 0, target.z);
 		startTime = Time.time;
 		journeyLength = Vector3.Distance (start, target);
 		anim.Play ();

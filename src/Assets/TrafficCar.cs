@@ -19,13 +19,7 @@ public class TrafficCar : MonoBehaviour
 		
 		iam = transform;
 		thiswp = StartWP;
-		Vector3 targetcalc = new Vector3 (
-			waypoints [thiswp].transform.position.x,
-			waypoints [thiswp].transform.position.y,
-			waypoints [thiswp].transform.position.z
-		);
-		
-		target = targetcalc;
+		target = waypoints [thiswp].transform.position;
 	}
 
 	void Update ()
@@ -117,13 +111,7 @@ public class TrafficCar : MonoBehaviour
 			
 			
 			
-			Vector3 targetcalc = new Vector3 (
-				waypoints [thiswp].transform.position.x,
-				waypoints [thiswp].transform.position.y,
-				waypoints [thiswp].transform.position.z
-			);
-		
-			target = targetcalc;
+			target = waypoints [thiswp].transform.position;
 			
 		}
 		

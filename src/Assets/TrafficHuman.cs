@@ -20,13 +20,11 @@ public class TrafficHuman : MonoBehaviour
 		
 		iam = transform;
 		thiswp = StartWP;
-		Vector3 targetcalc = new Vector3 (
+		target = new Vector3 (
 			waypoints [thiswp].transform.position.x,
 			iam.position.y,
 			waypoints [thiswp].transform.position.z
 		);
-		
-		target = targetcalc;
 		
 		anim = transform.gameObject.GetComponent<Animation> ();
 	}
@@ -110,13 +108,11 @@ public class TrafficHuman : MonoBehaviour
 			
 			
 			
-			Vector3 targetcalc = new Vector3 (
+			target = new Vector3 (
 				waypoints [thiswp].transform.position.x,
 				iam.position.y,
 				waypoints [thiswp].transform.position.z
 			);
-			
-			target = targetcalc;
 			
 		}
 		

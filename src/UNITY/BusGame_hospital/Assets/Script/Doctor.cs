@@ -54,8 +54,7 @@ public class Doctor : MonoBehaviour {
 			if (thiswp >= waypoints.Length) {
 				CancelMoving ();
 			} else {
-				Vector3 temp = new Vector3 (waypoints [thiswp].x, waypoints [thiswp].y, waypoints [thiswp].z);
-				target = temp;
+				target = waypoints [thiswp];
 				thiswp += 1;
 			}
 		}
@@ -85,8 +84,7 @@ public class Doctor : MonoBehaviour {
 
 		TakePatWP = 3;
 		thiswp = 0;
-		Vector3 temp = new Vector3 (waypoints [thiswp].x, waypoints [thiswp].y, waypoints [thiswp].z);
-		target = temp;
+		target = waypoints [thiswp];
 		movement = true;
 		if (anim != null) {
 			anim.Play();
